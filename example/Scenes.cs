@@ -1,0 +1,49 @@
+// The host's scenes: what the editor would hold. Each builder makes every object its script looks up,
+// with blank art, and adds the script last, since Awake runs as it is added.
+using System;
+using System.Globalization;
+using SmoothMoves;
+using UnityEngine;
+
+public static class Scenes
+{
+	// Starts afresh at the given scene, as the app does at launch.
+	public static void Load(int level)
+	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		GameObject.scene.Clear();
+		Application.quitRequested = false;
+		Application.builder = Build;
+		Application.LoadLevel(level);
+		Application.Frame();
+	}
+
+	public static void Build(int level)
+	{
+		Console.WriteLine("level " + level);
+		if (GameObject.Find("sndMng") == null) new GameObject("sndMng").AddComponent<AudioSource>();
+		GameObject scripts = new GameObject("scripts");
+		if (level == 0)
+		{
+			Obj("black", 0, 0, 0, 6, 10).renderer.material.SetColor("_Color", new Color(0, 0, 0, 1));
+			Obj("logo", 0, 1, 0, 4, 2);
+			Obj("bear", -6, -5.1f, 5, 2, 2);
+			Obj("btnPlay", 0, -2, 0, 2, 1);
+			scripts.AddComponent<sLoading>();
+		}
+	}
+
+	static GameObject Obj(string name, float x, float y, float z, float w, float h, GameObject parent = null)
+	{
+		return Obj<MeshRenderer>(name, x, y, z, w, h, parent);
+	}
+
+	static GameObject Obj<R>(string name, float x, float y, float z, float w, float h, GameObject parent = null) where R : Renderer, new()
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = new Vector3(x, y, z);
+		go.AddComponent<R>().size = new Vector3(w, h, 0);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+}

@@ -1,0 +1,20 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// The request passed to LoadAd; made with new AdRequest.Builder().Build().
+    /// </summary>
+    public class AdRequest
+    {
+        private AdRequest()
+        {
+        }
+
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+}

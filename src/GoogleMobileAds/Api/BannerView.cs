@@ -1,0 +1,77 @@
+using System;
+using GoogleMobileAds.Common;
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// A banner ad. It sends its calls to the platform's banner client and raises the client's
+    /// listener calls as its events.
+    /// </summary>
+    public class BannerView : IAdListener
+    {
+        private IGoogleMobileAdsBannerClient client;
+
+        public event EventHandler<EventArgs> AdLoaded;
+        public event EventHandler<string> AdFailedToLoad;
+        public event EventHandler<EventArgs> AdOpened;
+        public event EventHandler<EventArgs> AdClosing;
+        public event EventHandler<EventArgs> AdClosed;
+        public event EventHandler<EventArgs> AdLeftApplication;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            client = GoogleMobileAdsClientFactory.GetGoogleMobileAdsBannerClient(this);
+            client.CreateBannerView(adUnitId, adSize, position);
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            client.LoadAd(request);
+        }
+
+        public void Show()
+        {
+            client.ShowBannerView();
+        }
+
+        public void Hide()
+        {
+            client.HideBannerView();
+        }
+
+        public void Destroy()
+        {
+            client.DestroyBannerView();
+        }
+
+        void IAdListener.FireAdLoaded()
+        {
+            AdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        void IAdListener.FireAdFailedToLoad(string message)
+        {
+            AdFailedToLoad?.Invoke(this, message);
+        }
+
+        void IAdListener.FireAdOpened()
+        {
+            AdOpened?.Invoke(this, EventArgs.Empty);
+        }
+
+        void IAdListener.FireAdClosing()
+        {
+            AdClosing?.Invoke(this, EventArgs.Empty);
+        }
+
+        void IAdListener.FireAdClosed()
+        {
+            AdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        void IAdListener.FireAdLeftApplication()
+        {
+            AdLeftApplication?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,143 @@
+// Stand-in for the Unity engine (UnityEngine): renderers, materials, text, sound and art as plain data.
+// Nothing is drawn or played; bounds follow the object's position and scale.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+		// H: the unscaled size of the art.
+		public Vector3 size;
+
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.localScale;
+				return new Bounds(transform.position, new Vector3(size.x * System.Math.Abs(s.x), size.y * System.Math.Abs(s.y), size.z * System.Math.Abs(s.z)));
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+	public class SpriteRenderer : Renderer { }
+
+	public class Material
+	{
+		private Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		private Dictionary<string, float> floats = new Dictionary<string, float>();
+
+		public Color GetColor(string propertyName)
+		{
+			Color c;
+			return colors.TryGetValue(propertyName, out c) ? c : new Color(1, 1, 1, 1);
+		}
+
+		public void SetColor(string propertyName, Color color)
+		{
+			colors[propertyName] = color;
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			floats[propertyName] = value;
+		}
+
+		// H
+		public float GetFloat(string propertyName)
+		{
+			float f;
+			return floats.TryGetValue(propertyName, out f) ? f : 0;
+		}
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 size;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			this.size = size;
+		}
+
+		public Vector3 extents { get { return size * 0.5f; } }
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 d = point - center, e = extents;
+			return System.Math.Abs(d.x) <= e.x && System.Math.Abs(d.y) <= e.y && System.Math.Abs(d.z) <= e.z;
+		}
+	}
+
+	public class SphereCollider : Component
+	{
+		public float radius = 0.5f;
+
+		public Bounds bounds { get { return new Bounds(transform.position, new Vector3(2 * radius, 2 * radius, 2 * radius)); } }
+
+		// Hits when the sphere meets the ray from its origin within maxDistance.
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			float length = ray.direction.magnitude;
+			if (length == 0) return false;
+			Vector3 dir = ray.direction * (1f / length), toCentre = transform.position - ray.origin;
+			float along = toCentre.x * dir.x + toCentre.y * dir.y + toCentre.z * dir.z;
+			float miss = (toCentre - dir * along).magnitude;
+			if (miss > radius) return false;
+			float half = (float)System.Math.Sqrt(radius * radius - miss * miss);
+			if (along + half < 0) return false;
+			hitInfo.distance = System.Math.Max(0, along - half);
+			return hitInfo.distance <= maxDistance;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public float distance;
+	}
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+	}
+
+	public class AudioClip : Object { }
+	public class Font : Object { }
+
+	public class Texture : Object
+	{
+		public int width;
+		public int height;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+	}
+
+	public class GUIStyle
+	{
+		public Font font;
+		public TextAnchor alignment;
+		public int fontSize;
+	}
+
+	public enum TextAnchor { UpperCenter }
+	public enum ScreenOrientation { Portrait }
+	public enum KeyCode { Escape }
+}
