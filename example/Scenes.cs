@@ -31,6 +31,26 @@ public static class Scenes
 			Obj("btnPlay", 0, -2, 0, 2, 1);
 			scripts.AddComponent<sLoading>();
 		}
+		if (level == 1)
+		{
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject btn = Obj("lvlBtn" + i, 0, 5 - 2.5f * i, 0, 2, 1.5f);
+				btn.tag = "Button";
+				foreach (string part in new[] { "Act", "lobbyStar1", "lobbyStar2", "lobbyStar3", "lobbyStar4", "lobbyStar5", "lock" })
+				{
+					Obj(part, 0, 5 - 2.5f * i, 0, 0, 0, btn).renderer.enabled = false;
+				}
+				Obj("tScore", 0, 5 - 2.5f * i, 0, 0, 0, btn).AddComponent<TextMesh>();
+			}
+			foreach (string name in new[] { "musicBtn", "musicBtnOff", "soundBtn", "soundBtnOff" })
+			{
+				GameObject btn = Obj(name, name.StartsWith("music") ? -1.5f : 1.5f, -4, 0, 1, 1);
+				btn.tag = "Button";
+				btn.renderer.enabled = !name.EndsWith("Off");
+			}
+			scripts.AddComponent<sLobby>().muz = new AudioClip();
+		}
 	}
 
 	static GameObject Obj(string name, float x, float y, float z, float w, float h, GameObject parent = null)
