@@ -14,6 +14,17 @@ public static class Scenes
 		GameObject.scene.Clear();
 		Application.quitRequested = false;
 		Application.builder = Build;
+		for (int l = 1; l <= 3; l++)
+		{
+			Resources.Register(Obj<SkinnedMeshRenderer>("oBack" + l, 0, 0, 0, 6, 10));
+			for (int item = 1; item <= 3; item++)
+			{
+				GameObject ball = Obj("pBall" + l + "_" + item, 0, 0, 0, 0.8f, 0.8f);
+				ball.AddComponent<SphereCollider>().radius = 0.4f;
+				ball.AddComponent<sBall>();
+				Resources.Register(ball);
+			}
+		}
 		Application.LoadLevel(level);
 		Application.Frame();
 	}
@@ -50,6 +61,37 @@ public static class Scenes
 				btn.renderer.enabled = !name.EndsWith("Off");
 			}
 			scripts.AddComponent<sLobby>().muz = new AudioClip();
+		}
+		if (level == 2)
+		{
+			Obj<SpriteRenderer>("ple_reklama", 0, -4.6f, 0, 5, 0.8f);
+			Obj("tut_back", 0, 10, 38, 5.6f, 10);
+			Obj("start", 0, 0, 0, 3, 3).AddComponent<BoneAnimation>().triggers.Add(("321", 3, "startEnd"));
+			Obj("fill1", 0, 4.5f, 0, 5, 0.5f);
+			Obj("fill2", 0, 4.5f, 0, 5, 0.5f);
+			Obj("tTimer", 0, 4, 0, 1, 0.5f).AddComponent<TextMesh>();
+			for (int i = 1; i <= 5; i++)
+			{
+				Obj("oStar" + i, i - 3, 4.5f, 0, 0.5f, 0.5f).AddComponent<BoneAnimation>();
+				Obj("star" + i, i - 3, 1, 0, 0.8f, 0.8f).AddComponent<BoneAnimation>();
+			}
+			foreach (string beast in new[] { "Beast1L", "Beast1R", "Beast2L", "Beast2R", "Beast3L", "Beast3R" })
+			{
+				float side = beast.EndsWith("L") ? -2 : 2;
+				GameObject go = Obj<SkinnedMeshRenderer>(beast, side, 2, 0, 1.5f, 2);
+				Obj("items", side, 2.5f, 0, 0, 0, go);
+				go.AddComponent<BoneAnimation>().triggers.AddRange(new[] { ("Item1", 0.5f, "drop1"), ("Item2", 0.5f, "drop1"), ("Item3", 0.5f, "drop1") });
+			}
+			GameObject end = Obj("end_back1", 0, 0, 1, 5, 8);
+			Obj("btnPlay", -1, -2, 0, 1.5f, 1, end);
+			Obj("btnExit", 1, -2, 0, 1.5f, 1, end);
+			Obj("tScores", 0, 0, 0, 2, 1, end).AddComponent<TextMesh>();
+			sJungle jungle = scripts.AddComponent<sJungle>();
+			jungle.barEmpty = new Texture2D(1024, 128);
+			jungle.barFull = new Texture2D(1024, 128);
+			jungle.myFont = new Font();
+			jungle.muz = new AudioClip();
+			jungle.rendT = new Texture();
 		}
 	}
 

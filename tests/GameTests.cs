@@ -1,4 +1,5 @@
 // The jobs of DESIGN.md, each run through the scenes the example builds and the commands it takes.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,21 @@ public class GameTests
 			PlayerPrefs.SetInt("Lvl2", lvl2);
 		}
 		Scenes.Load(1);
+	}
+
+	static sJungle Level(int level, int tutorial)
+	{
+		PlayerPrefs.DeleteAll();
+		foreach (string key in new[] { "Load", "Lvl1", "Lvl2", "Lvl3" }) PlayerPrefs.SetInt(key, 1);
+		PlayerPrefs.SetInt("Tutorial", tutorial);
+		PlayerPrefs.SetInt("curLevel", level);
+		Scenes.Load(2);
+		return Find("scripts").GetComponent<sJungle>();
+	}
+
+	static sBall Ball()
+	{
+		return GameObject.scene.Select(g => g.GetComponent<sBall>()).FirstOrDefault(b => b != null);
 	}
 
 	static void Run(params string[] commands)
@@ -127,5 +143,87 @@ public class GameTests
 		Lobby(0, 0);
 		Run("key Escape");
 		Assert.True(Application.quitRequested);
+	}
+
+	[Fact]
+	public void LevelShowsTheTutorialOnceAndStartsTheCountdown()
+	{
+		Level(1, 1);
+		Assert.Equal(0f, Find("tut_back").transform.position.y);
+		Assert.Null(Find("start").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Assert.Equal(0, PlayerPrefs.GetInt("Tutorial"));
+		Run("tap 540 960", "wait 1");
+		Assert.Equal(-9.7f, Find("tut_back").transform.position.y, 3);
+		Assert.Equal("321", Find("start").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Level(2, 1);
+		Assert.Equal("321", Find("start").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Assert.NotNull(Find("oBack2(Clone)"));
+		Assert.Equal(0.75f - 0.18f - 2.8125f, Find("Beast1L").transform.position.x, 3);
+		Assert.Equal(2.8125f - 0.75f + 0.44f, Find("Beast3R").transform.position.x, 3);
+	}
+
+	[Fact]
+	public void RoundThrowsItemsThatFallAndAnUpwardSwipeInTheLowerHalfLifts()
+	{
+		Level(1, 0);
+		Run("wait 3.6");
+		sBall ball = Ball();
+		Assert.StartsWith("pBall1_", ball.gameObject.name);
+		Assert.Equal(int.Parse(ball.gameObject.name.Substring(7, 1)) * 0.08f, ball.weight, 4);
+		Assert.True(ball.transform.position.x * ball._Vec.x < 0);
+		Assert.True(ball._Vec.y < 0);
+		ball.transform.position = new Vector3(0, 2, 0);
+		ball._Vec = new Vector2(0, 0);
+		Run("swipe 540 1344 0 50");
+		Assert.True(ball._Vec.y < 0);
+		ball.transform.position = new Vector3(0, -2, 0);
+		Run("swipe 540 576 0 50");
+		Assert.Equal(0.25f, ball._Vec.y);
+		Assert.True(ball.transform.position.y > -2);
+	}
+
+	[Fact]
+	public void ItemsAreClampedDampedAboveTheMiddleAndBounceOffTheWalls()
+	{
+		Level(1, 0);
+		Run("wait 3.6");
+		sBall ball = Ball();
+		ball.transform.position = new Vector3(0, 2.5f, 0);
+		ball._Vec = new Vector2(5, 5);
+		ball.rotation = 9;
+		Run("wait 0.017");
+		Assert.Equal(0.1f, ball._Vec.x);
+		Assert.Equal(0.25f / 1.0625f, ball._Vec.y, 4);
+		Assert.Equal(3f, ball.rotation);
+		ball.transform.position = new Vector3(0, -2, 0);
+		ball._Vec = new Vector2(-5, -5);
+		Run("wait 0.017");
+		Assert.Equal(-0.1f, ball._Vec.x);
+		Assert.Equal(-0.2f, ball._Vec.y);
+		ball.transform.position = new Vector3(2.5f, 0, 0);
+		ball._Vec = new Vector2(0.1f, 0);
+		Run("wait 0.017");
+		Assert.Equal(-0.08f, ball._Vec.x, 4);
+	}
+
+	[Fact]
+	public void RoundDisplayShowsTimeStarsAndTheBarCutoff()
+	{
+		sJungle jungle = Level(1, 0);
+		Run("wait 3.05");
+		Material fill = Find("fill2").renderer.material;
+		jungle.timeCur = 2;
+		Run("wait 0.017");
+		Assert.Equal(1 - (6.71f + 7.2f * (2 + 1 / 60f) / 4 + 5) / 100, fill.GetFloat("_Cutoff"), 4);
+		Assert.False(Find("oStar1").renderer.enabled);
+		jungle.timeCur = 5;
+		Run("wait 0.017");
+		Assert.InRange(fill.GetFloat("_Cutoff"), 0.75f, 0.76f);
+		Assert.Equal("5.0", Find("tTimer").GetComponent<TextMesh>().text);
+		Assert.True(Find("oStar1").renderer.enabled);
+		Assert.False(Find("oStar2").renderer.enabled);
+		jungle.timeCur = 20;
+		Run("wait 0.017");
+		Assert.Equal(1 - (6.71f + 7.2f + 11.09f + 16.56f + 22.26f + 29.56f + 5) / 100, fill.GetFloat("_Cutoff"), 4);
 	}
 }
