@@ -78,7 +78,7 @@ public static class Program
 		BoneAnimation anim = go.GetComponent<BoneAnimation>();
 		Transform t = go.transform;
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: position {1} scale {2}{3}{4}{5}{6}", name, t.position, t.localScale,
-			r == null ? "" : " visible " + r.enabled + string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", r.material.GetColor("_Color").a),
+			r == null ? "" : " visible " + r.enabled + string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", Math.Clamp(r.material.GetColor("_Color").a, 0, 1)),
 			text == null ? "" : " text \"" + text.text + "\"",
 			anim == null ? "" : " clip " + (anim.playing ?? "none"),
 			t.childCount == 0 ? "" : " children " + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject).Select(c => c.name + (c.renderer != null && !c.renderer.enabled ? " (hidden)" : "")))));

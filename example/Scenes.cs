@@ -93,6 +93,13 @@ public static class Scenes
 			jungle.muz = new AudioClip();
 			jungle.rendT = new Texture();
 		}
+		if (level == 3)
+		{
+			Obj("bear", 6, -3, 0, 2, 2);
+			Obj("flower1", -2, -4, 0, 1, 2).AddComponent<BoneAnimation>();
+			Obj("flower2", 2, -4, 0, 1, 2).AddComponent<BoneAnimation>();
+			scripts.AddComponent<sEnd>();
+		}
 	}
 
 	static GameObject Obj(string name, float x, float y, float z, float w, float h, GameObject parent = null)

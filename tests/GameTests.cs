@@ -33,7 +33,8 @@ public class GameTests
 	static sJungle Level(int level, int tutorial)
 	{
 		PlayerPrefs.DeleteAll();
-		foreach (string key in new[] { "Load", "Lvl1", "Lvl2", "Lvl3" }) PlayerPrefs.SetInt(key, 1);
+		PlayerPrefs.SetInt("Load", 1);
+		PlayerPrefs.SetInt("Lvl1", 1);
 		PlayerPrefs.SetInt("Tutorial", tutorial);
 		PlayerPrefs.SetInt("curLevel", level);
 		Scenes.Load(2);
@@ -43,6 +44,15 @@ public class GameTests
 	static sBall Ball()
 	{
 		return GameObject.scene.Select(g => g.GetComponent<sBall>()).FirstOrDefault(b => b != null);
+	}
+
+	// Ends the round with this score as soon as an item is in play (it drops below the bottom), then waits.
+	static void End(sJungle jungle, float score, string wait = "wait 2")
+	{
+		for (int i = 0; i < 600 && Ball() == null; i++) Application.Frame();
+		jungle.timeCur = score - 1 / 60f;
+		Ball().transform.position = new Vector3(0, -6, 0);
+		Run(wait);
 	}
 
 	static void Run(params string[] commands)
@@ -225,5 +235,93 @@ public class GameTests
 		jungle.timeCur = 20;
 		Run("wait 0.017");
 		Assert.Equal(1 - (6.71f + 7.2f + 11.09f + 16.56f + 22.26f + 29.56f + 5) / 100, fill.GetFloat("_Cutoff"), 4);
+	}
+
+	[Fact]
+	public void RoundEndsWhenAnItemFallsAndShowsScoreAndStars()
+	{
+		sJungle jungle = Level(1, 0);
+		End(jungle, 10);
+		Assert.Equal(10f, PlayerPrefs.GetFloat("Score1"), 3);
+		Assert.Null(Ball());
+		Assert.False(Find("Beast1L").renderer.enabled);
+		Assert.Null(Find("Beast1R").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Assert.True(Find("end_back1").renderer.material.GetColor("_Color").a >= 1);
+		Assert.True(Find("btnExit").renderer.material.GetColor("_Color").a >= 1);
+		Assert.Equal("10.0", Find("tScores").GetComponent<TextMesh>().text);
+		Assert.True(Find("star3").renderer.enabled);
+		Assert.False(Find("star4").renderer.enabled);
+		Assert.Equal(0, PlayerPrefs.GetInt("Lvl2"));
+	}
+
+	[Fact]
+	public void RoundKeepsTheBestScoreAndUnlocksPastTheFifthThreshold()
+	{
+		sJungle jungle = Level(1, 0);
+		PlayerPrefs.SetFloat("Score1", 50);
+		End(jungle, 18);
+		Assert.Equal(50f, PlayerPrefs.GetFloat("Score1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Lvl2"));
+		jungle = Level(2, 0);
+		End(jungle, 48);
+		Assert.Equal(1, PlayerPrefs.GetInt("Lvl3"));
+	}
+
+	[Fact]
+	public void WinningLevelThreeLoadsTheWinSceneOnlyTheFirstTime()
+	{
+		sJungle jungle = Level(3, 0);
+		End(jungle, 301);
+		Assert.Equal(1, PlayerPrefs.GetInt("Won"));
+		Assert.Equal(3, Application.loadedLevel);
+		Scenes.Load(2);
+		End(Find("scripts").GetComponent<sJungle>(), 301);
+		Assert.Equal(2, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void EndScreenPlayStartsANewRoundOnceShownAndExitLoadsTheLobby()
+	{
+		sJungle jungle = Level(1, 0);
+		End(jungle, 5, "wait 0.1");
+		Run("tap 348 576", "wait 1");
+		Assert.True(Find("end_back1").renderer.material.GetColor("_Color").a >= 1);
+		Run("tap 348 576", "wait 1");
+		Assert.False(Find("star1").renderer.enabled);
+		Assert.True(Find("end_back1").renderer.material.GetColor("_Color").a <= 0);
+		Assert.Equal("321", Find("start").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Run("wait 3");
+		Assert.True(jungle.timeCur > 0);
+		End(jungle, 2);
+		Run("tap 732 576", "wait 0.1");
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void BannerLoadsHiddenShowsAtRoundEndHidesOnPlayAndGoesOnExit()
+	{
+		sJungle jungle = Level(1, 0);
+		Assert.Equal("hidden", GoogleMobileAds.Android.AndroidBannerClient.state);
+		End(jungle, 2);
+		Assert.Equal("shown", GoogleMobileAds.Android.AndroidBannerClient.state);
+		Run("tap 348 576");
+		Assert.Equal("hidden", GoogleMobileAds.Android.AndroidBannerClient.state);
+		End(jungle, 2);
+		Run("tap 732 576");
+		Assert.Equal("destroyed", GoogleMobileAds.Android.AndroidBannerClient.state);
+	}
+
+	[Fact]
+	public void WinSceneSlidesTheBearThenPlaysFlowersAndATapReturnsToTheLobby()
+	{
+		Scenes.Load(3);
+		Run("wait 1", "tap 540 960");
+		Assert.Equal(3, Application.loadedLevel);
+		Run("wait 1.1");
+		Assert.Equal(0f, Find("bear").transform.position.x, 1);
+		Assert.Equal("flora", Find("flower1").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Assert.Equal("flora2", Find("flower2").GetComponent<SmoothMoves.BoneAnimation>().playing);
+		Run("tap 540 960", "wait 0.1");
+		Assert.Equal(1, Application.loadedLevel);
 	}
 }

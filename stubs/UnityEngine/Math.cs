@@ -125,8 +125,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		// H: the generator; a test may seed it.
-		public static System.Random generator = new System.Random();
+		private static System.Random generator = new System.Random();
 
 		// max excluded
 		public static int Range(int min, int max) { return generator.Next(min, max); }
