@@ -76,11 +76,13 @@ public static class Program
 		Renderer r = go.renderer;
 		TextMesh text = go.GetComponent<TextMesh>();
 		BoneAnimation anim = go.GetComponent<BoneAnimation>();
+		AudioSource audio = go.GetComponent<AudioSource>();
 		Transform t = go.transform;
-		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: position {1} scale {2}{3}{4}{5}{6}", name, t.position, t.localScale,
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: position {1} scale {2}{3}{4}{5}{6}{7}", name, t.position, t.localScale,
 			r == null ? "" : " visible " + r.enabled + string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", Math.Clamp(r.material.GetColor("_Color").a, 0, 1)),
 			text == null ? "" : " text \"" + text.text + "\"",
 			anim == null ? "" : " clip " + (anim.playing ?? "none"),
+			audio == null ? "" : " audio enabled " + audio.enabled + " playing " + audio.isPlaying,
 			t.childCount == 0 ? "" : " children " + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject).Select(c => c.name + (c.renderer != null && !c.renderer.enabled ? " (hidden)" : "")))));
 	}
 }

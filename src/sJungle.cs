@@ -85,9 +85,9 @@ public class sJungle : MonoBehaviour {
 		GameObject.Find("sndMng").GetComponent<AudioSource>().clip = muz;
 		DontDestroyOnLoad(GameObject.Find("sndMng"));
 		// Disabling and then enabling the source makes it start again with the newly assigned clip
-		// when it plays on awake.
+		// when it plays on awake. It stays off while the saved Music setting is off.
 		GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = false;
-		GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = true;
+		GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = PlayerPrefs.GetInt("Music") == 1;
 		
 		// The tutorial shows only once, on level 1. The flag is cleared at once, so a later visit
 		// skips straight to the countdown.
@@ -128,14 +128,14 @@ public class sJungle : MonoBehaviour {
 		float w = vWidth;
 
 		
-		GameObject.Find("Beast1L").transform.position = new Vector3((GameObject.Find("Beast1L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist1-w,GameObject.Find("Beast1L").transform.position.y,GameObject.Find("Beast1L").transform.position.x);
-		GameObject.Find("Beast1R").transform.position = new Vector3(w-(GameObject.Find("Beast1R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist1,GameObject.Find("Beast1R").transform.position.y,GameObject.Find("Beast1R").transform.position.x);
+		GameObject.Find("Beast1L").transform.position = new Vector3((GameObject.Find("Beast1L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist1-w,GameObject.Find("Beast1L").transform.position.y,GameObject.Find("Beast1L").transform.position.z);
+		GameObject.Find("Beast1R").transform.position = new Vector3(w-(GameObject.Find("Beast1R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist1,GameObject.Find("Beast1R").transform.position.y,GameObject.Find("Beast1R").transform.position.z);
 
-		GameObject.Find("Beast2L").transform.position = new Vector3((GameObject.Find("Beast2L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist2-w,GameObject.Find("Beast2L").transform.position.y,GameObject.Find("Beast2L").transform.position.x);
-		GameObject.Find("Beast2R").transform.position = new Vector3(w-(GameObject.Find("Beast2R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist2,GameObject.Find("Beast2R").transform.position.y,GameObject.Find("Beast2R").transform.position.x);
+		GameObject.Find("Beast2L").transform.position = new Vector3((GameObject.Find("Beast2L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist2-w,GameObject.Find("Beast2L").transform.position.y,GameObject.Find("Beast2L").transform.position.z);
+		GameObject.Find("Beast2R").transform.position = new Vector3(w-(GameObject.Find("Beast2R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist2,GameObject.Find("Beast2R").transform.position.y,GameObject.Find("Beast2R").transform.position.z);
 
-		GameObject.Find("Beast3L").transform.position = new Vector3((GameObject.Find("Beast3L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist3-w,GameObject.Find("Beast3L").transform.position.y,GameObject.Find("Beast3L").transform.position.x);
-		GameObject.Find("Beast3R").transform.position = new Vector3(w-(GameObject.Find("Beast3R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist3,GameObject.Find("Beast3R").transform.position.y,GameObject.Find("Beast3R").transform.position.x);
+		GameObject.Find("Beast3L").transform.position = new Vector3((GameObject.Find("Beast3L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist3-w,GameObject.Find("Beast3L").transform.position.y,GameObject.Find("Beast3L").transform.position.z);
+		GameObject.Find("Beast3R").transform.position = new Vector3(w-(GameObject.Find("Beast3R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist3,GameObject.Find("Beast3R").transform.position.y,GameObject.Find("Beast3R").transform.position.z);
 		
 		GameObject.Find("Beast1L").GetComponent<SmoothMoves.BoneAnimation>().RegisterUserTriggerDelegate( SmoothMovesTrigger );
 		GameObject.Find("Beast1R").GetComponent<SmoothMoves.BoneAnimation>().RegisterUserTriggerDelegate( SmoothMovesTrigger );
@@ -242,7 +242,7 @@ public class sJungle : MonoBehaviour {
 		}
 		if(starsTic && !hideEnd) {
 			starTimer += Time.deltaTime;
-			if((scoreTic + (2f*Time.deltaTime*(endScore/Time.deltaTime)) <= endScore)) {
+			if((scoreTic + (2f*Time.deltaTime) <= endScore)) {
 				scoreTic += Time.deltaTime * 2;
 			} else {
 				scoreTic = endScore;
@@ -270,6 +270,7 @@ public class sJungle : MonoBehaviour {
 			// The Won flag makes the win scene load only the first time the last level is beaten.
 			if(endScore >= lvl3Stars[4] && level == 3 && PlayerPrefs.GetInt("Won") == 0) {
 				PlayerPrefs.SetInt("Won", 1);
+				if(!appEdd) { bannerView.Destroy(); }
 				Application.LoadLevel(3);
 			}
 		}
@@ -391,10 +392,10 @@ public class sJungle : MonoBehaviour {
 				Vector3 rP = new Vector3(touch.x,touch.y,0);                    //starting point for the ray
                	RaycastHit cHit;
 				Ray cRay = new Ray(rP, -Input.touches[i].deltaPosition*7f);
-				// Touches count only in the lower half of the screen. The ray is as long as seven
-				// times the swipe delta, so faster swipes reach farther.
+				// Touches count only in the lower half of the screen. The reach is seven times the
+				// swipe delta, so faster swipes reach farther.
 				if(touch.y<=0) {
-					if(aBalls[k].GetComponent<SphereCollider>().Raycast(cRay, out cHit, cRay.direction.magnitude)) {
+					if(aBalls[k].GetComponent<SphereCollider>().Raycast(cRay, out cHit, (Input.touches[i].deltaPosition*7f).magnitude)) {
 						// A ball that was just touched ignores touches until its _Touched value
 						// drops to zero or below. Here it is set to 0.25.
 						if(aBalls[k].GetComponent<sBall>()._Touched <= 0) {

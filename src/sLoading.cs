@@ -96,7 +96,7 @@ public class sLoading : MonoBehaviour
 			if (GameObject.Find("btnPlay").renderer.bounds.Contains(mousePos2))
 			{
 				// Pressing Play enlarges it 1.2x from its scale at start. Only releasing inside
-				// its bounds loads scene 1.
+				// its bounds loads scene 1; any release restores its scale.
 				GameObject.Find("btnPlay").transform.localScale = new Vector3(btn.x * 1.2f, btn.y * 1.2f, 1);
 			}
 		}
@@ -108,6 +108,7 @@ public class sLoading : MonoBehaviour
 			{
 				Application.LoadLevel(1);
 			}
+			GameObject.Find("btnPlay").transform.localScale = btn;
 		}
 
 	}

@@ -44,15 +44,22 @@ public class sLobby : MonoBehaviour
 		DontDestroyOnLoad(GameObject.Find("sndMng"));
 			
 		// Disabling then enabling the persistent sound manager's AudioSource resets its playback
-		// for this scene.
+		// for this scene. It stays off while the saved Music setting is off.
 		GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = false;
-		GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = true;
+		GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = PlayerPrefs.GetInt("Music") == 1;
 
 	}
 	// Use this for initialization
 	private void Start ()
 	{
 		GameObject.Find("sndMng").GetComponent<AudioSource>().clip = muz;
+		// A new clip stops the source, so it is played again; a disabled source stays silent.
+		GameObject.Find("sndMng").GetComponent<AudioSource>().Play();
+		// The toggles show the saved Music and Sound settings.
+		GameObject.Find("musicBtn").renderer.enabled = PlayerPrefs.GetInt("Music") == 1;
+		GameObject.Find("musicBtnOff").renderer.enabled = PlayerPrefs.GetInt("Music") == 0;
+		GameObject.Find("soundBtn").renderer.enabled = PlayerPrefs.GetInt("Sound") == 1;
+		GameObject.Find("soundBtnOff").renderer.enabled = PlayerPrefs.GetInt("Sound") == 0;
 		// All level buttons share lvlBtn1's scale as their resting size, and 1.2x that when
 		// pressed.
 		smallV3 = GameObject.Find("lvlBtn1").transform.localScale;
@@ -145,22 +152,26 @@ public class sLobby : MonoBehaviour
 							GameObject.Find("musicBtn").renderer.enabled = false;
 							GameObject.Find("musicBtnOff").renderer.enabled = true;
 							GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = false;
+							PlayerPrefs.SetInt("Music", 0);
 							btnDelay = 0;
 							break;
 						case "musicBtnOff":
 							GameObject.Find("musicBtn").renderer.enabled = true;
 							GameObject.Find("musicBtnOff").renderer.enabled = false;
 							GameObject.Find("sndMng").GetComponent<AudioSource>().enabled = true;
+							PlayerPrefs.SetInt("Music", 1);
 							btnDelay = 0;
 							break;
 						case "soundBtn":
 							GameObject.Find("soundBtn").renderer.enabled = false;
 							GameObject.Find("soundBtnOff").renderer.enabled = true;
+							PlayerPrefs.SetInt("Sound", 0);
 							btnDelay = 0;
 							break;
 						case "soundBtnOff":
 							GameObject.Find("soundBtn").renderer.enabled = true;
 							GameObject.Find("soundBtnOff").renderer.enabled = false;
+							PlayerPrefs.SetInt("Sound", 1);
 							btnDelay = 0;
 							break;
 						case "lvlBtn1":

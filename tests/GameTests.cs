@@ -124,7 +124,10 @@ public class GameTests
 	[Fact]
 	public void LobbyTogglesMusicAndSoundAndEnlargesAPressedButton()
 	{
-		Lobby(0, 0);
+		Lobby(-1, 0);
+		AudioSource music = Find("sndMng").GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+		Assert.Same(Find("scripts").GetComponent<sLobby>().muz, music.clip);
 		Run("wait 0.5");
 		Input.mousePosition = new Vector3(252, 192, 0);
 		Input.mouseDown = true;
@@ -135,16 +138,25 @@ public class GameTests
 		Assert.Equal(1f, Find("musicBtn").transform.localScale.x);
 		Assert.False(Find("musicBtn").renderer.enabled);
 		Assert.True(Find("musicBtnOff").renderer.enabled);
-		Assert.False(Find("sndMng").GetComponent<AudioSource>().enabled);
-		Run("wait 0.5", "tap 252 192");
-		Assert.True(Find("musicBtn").renderer.enabled);
-		Assert.False(Find("musicBtnOff").renderer.enabled);
-		Assert.True(Find("sndMng").GetComponent<AudioSource>().enabled);
+		Assert.False(music.enabled);
 		Run("wait 0.5", "tap 828 192");
 		Assert.False(Find("soundBtn").renderer.enabled);
 		Assert.True(Find("soundBtnOff").renderer.enabled);
+		Run("wait 0.5", "tap 540 1440", "wait 0.1");
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.False(music.enabled);
+		Scenes.Load(1);
+		Assert.False(Find("musicBtn").renderer.enabled);
+		Assert.True(Find("musicBtnOff").renderer.enabled);
+		Assert.False(Find("sndMng").GetComponent<AudioSource>().enabled);
+		Assert.True(Find("soundBtnOff").renderer.enabled);
+		Run("wait 0.5", "tap 252 192");
+		Assert.True(Find("musicBtn").renderer.enabled);
+		Assert.False(Find("musicBtnOff").renderer.enabled);
+		Assert.True(Find("sndMng").GetComponent<AudioSource>().isPlaying);
 		Run("wait 0.5", "tap 828 192");
 		Assert.True(Find("soundBtn").renderer.enabled);
+		Assert.False(Find("soundBtnOff").renderer.enabled);
 	}
 
 	[Fact]
@@ -170,6 +182,7 @@ public class GameTests
 		Assert.NotNull(Find("oBack2(Clone)"));
 		Assert.Equal(0.75f - 0.18f - 2.8125f, Find("Beast1L").transform.position.x, 3);
 		Assert.Equal(2.8125f - 0.75f + 0.44f, Find("Beast3R").transform.position.x, 3);
+		Assert.Equal(0f, Find("Beast1L").transform.position.z);
 	}
 
 	[Fact]
@@ -241,7 +254,7 @@ public class GameTests
 	public void RoundEndsWhenAnItemFallsAndShowsScoreAndStars()
 	{
 		sJungle jungle = Level(1, 0);
-		End(jungle, 10);
+		End(jungle, 10, "wait 6");
 		Assert.Equal(10f, PlayerPrefs.GetFloat("Score1"), 3);
 		Assert.Null(Ball());
 		Assert.False(Find("Beast1L").renderer.enabled);

@@ -11,6 +11,8 @@ namespace UnityEngine
 			this.y = y;
 		}
 
+		public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y); } }
+
 		public static Vector2 operator -(Vector2 v) { return new Vector2(-v.x, -v.y); }
 		public static Vector2 operator *(Vector2 v, float d) { return new Vector2(v.x * d, v.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -108,13 +110,13 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin;
-		// Kept as given, not normalised: sJungle takes its length as the reach.
+		// Normalised, as the engine's is.
 		public Vector3 direction;
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			this.direction = direction;
+			this.direction = direction.magnitude == 0 ? direction : direction * (1f / direction.magnitude);
 		}
 	}
 

@@ -107,9 +107,29 @@ namespace UnityEngine
 		public string text = "";
 	}
 
+	// Plays its clip when enabled (play on awake) or on Play; a new clip or disabling stops it.
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		private AudioClip current;
+		// H
+		public bool isPlaying;
+
+		public override bool enabled
+		{
+			get { return base.enabled; }
+			set { isPlaying = value && current != null && (isPlaying || !base.enabled); base.enabled = value; }
+		}
+
+		public AudioClip clip
+		{
+			get { return current; }
+			set { current = value; isPlaying = false; }
+		}
+
+		public void Play()
+		{
+			isPlaying = enabled && current != null;
+		}
 	}
 
 	public class AudioClip : Object { }
