@@ -84,9 +84,8 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
-			float length = ray.direction.magnitude;
-			if (length == 0) return false;
-			Vector3 dir = ray.direction * (1f / length), toCentre = transform.position - ray.origin;
+			Vector3 dir = ray.direction, toCentre = transform.position - ray.origin;
+			if (dir.magnitude == 0) return false;
 			float along = toCentre.x * dir.x + toCentre.y * dir.y + toCentre.z * dir.z;
 			float miss = (toCentre - dir * along).magnitude;
 			if (miss > radius) return false;
