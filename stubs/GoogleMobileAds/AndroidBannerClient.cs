@@ -10,7 +10,7 @@ namespace GoogleMobileAds.Android
     {
         private IAdListener listener;
 
-        // H: created, loaded, shown, hidden or destroyed.
+        // For the host: created, loaded, shown, hidden or destroyed.
         public static string state;
 
         public AndroidBannerClient(IAdListener listener)

@@ -14,7 +14,7 @@ namespace SmoothMoves
 
 	public class BoneAnimation : MonoBehaviour
 	{
-		// H: the scene's user triggers, and the clip playing (null when stopped).
+		// For the host: the scene's user triggers, and the clip playing (null when stopped).
 		public List<(string clip, float time, string tag)> triggers = new List<(string, float, string)>();
 		public string playing;
 		private float clipTime;

@@ -40,7 +40,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition;
-		// H: this frame's input, cleared after it.
+		// For the host: this frame's input, cleared after it.
 		public static bool mouseDown, mouseUp;
 		public static KeyCode? key;
 		public static Touch[] touches = new Touch[0];
@@ -54,7 +54,7 @@ namespace UnityEngine
 	// In memory; 0 for a missing key.
 	public static class PlayerPrefs
 	{
-		// H
+		// For the host.
 		public static SortedDictionary<string, object> values = new SortedDictionary<string, object>();
 
 		public static int GetInt(string key) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : 0; }
@@ -68,7 +68,7 @@ namespace UnityEngine
 	{
 		private static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-		// H: takes the object out of the scene and keeps it as a prefab under its name.
+		// For the host: takes the object out of the scene and keeps it as a prefab under its name.
 		public static void Register(GameObject prefab)
 		{
 			GameObject.scene.Remove(prefab);
@@ -90,7 +90,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static bool isEditor = false;
-		// H: the host's scene builder, given the index being loaded.
+		// For the host: its scene builder, given the index being loaded.
 		public static System.Action<int> builder;
 		public static int loadedLevel = -1;
 		public static bool quitRequested;
@@ -99,7 +99,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { pending = index; }
 		public static void Quit() { quitRequested = true; }
 
-		// H: one frame: a pending load, Start for new behaviours, Update, OnGUI; then time moves on.
+		// For the host: one frame: a pending load, Start for new behaviours, Update, OnGUI; then time moves on.
 		public static void Frame()
 		{
 			if (pending >= 0)

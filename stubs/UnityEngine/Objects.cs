@@ -34,7 +34,7 @@ namespace UnityEngine
 			((GameObject)target).kept = true;
 		}
 
-		// H: calls a script's message (Awake, Start, Update, OnGUI), public or private, if it has one.
+		// For the host: calls a script's message (Awake, Start, Update, OnGUI), public or private, if it has one.
 		internal void Send(string message)
 		{
 			GetType().GetMethod(message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.EmptyTypes, null)?.Invoke(this, null);
@@ -43,7 +43,7 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		// H: the objects of the loaded scene; prefabs are not among them.
+		// For the host: the objects of the loaded scene; prefabs are not among them.
 		public static List<GameObject> scene = new List<GameObject>();
 		internal List<Component> components = new List<Component>();
 		internal bool kept;
@@ -64,7 +64,7 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		// H
+		// For the host.
 		public T AddComponent<T>() where T : Component, new()
 		{
 			return Add(new T());
@@ -121,7 +121,7 @@ namespace UnityEngine
 			return children[index];
 		}
 
-		// H: the parent; positions stay world positions.
+		// For the host: the parent; positions stay world positions.
 		public Transform parent
 		{
 			get { return parentTransform; }

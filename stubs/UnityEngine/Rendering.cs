@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		// H: the unscaled size of the art.
+		// For the host: the unscaled size of the art.
 		public Vector3 size;
 
 		public Bounds bounds
@@ -46,7 +46,7 @@ namespace UnityEngine
 			floats[propertyName] = value;
 		}
 
-		// H
+		// For the host.
 		public float GetFloat(string propertyName)
 		{
 			float f;
@@ -110,7 +110,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		private AudioClip current;
-		// H
+		// For the host.
 		public bool isPlaying;
 
 		public override bool enabled
