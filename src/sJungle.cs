@@ -64,17 +64,15 @@ public class sJungle : MonoBehaviour {
 		// vWidth is half the visible world width (aspect times orthographicSize) and vHeight is
 		// orthographicSize, the half height. At 1080x1920 with size 5, vWidth = 2.8125 and vHeight
 		// = 5.
-		vWidth = (((float)(Screen.width))/((float)(Screen.height)))  *  Camera.main.orthographicSize;
-		vHeight = vWidth / (((float)(Screen.width))/((float)(Screen.height)));
+		vWidth = ((float)Screen.width / Screen.height)  *  Camera.main.orthographicSize;
+		vHeight = vWidth / ((float)Screen.width / Screen.height);
 		level = PlayerPrefs.GetInt("curLevel");
 		GameObject back = (GameObject)Instantiate(Resources.Load("oBack"+level) as GameObject);
 		float bWidth = (back.GetComponent<SkinnedMeshRenderer>().bounds.extents.x);
-		int sw = Screen.width;
 		float[] backs = { 1.1f, 1.25f, 1.8f};
-		int rBack = PlayerPrefs.GetInt("curLevel");
-		// backs is indexed by curLevel-1, so curLevel must be 1, 2 or 3. The factor stretches the
+		// backs is indexed by level-1, so curLevel must be 1, 2 or 3. The factor stretches the
 		// background past the screen width by a different amount per level.
-		float backscale = backs[rBack-1] * vWidth / bWidth;
+		float backscale = backs[level-1] * vWidth / bWidth;
 		back.transform.localScale = new Vector3(backscale,backscale);
 		back.transform.position = new Vector3(0,0,25);
 		bWidth = (GameObject.Find("ple_reklama").GetComponent<SpriteRenderer>().bounds.extents.x);
@@ -125,17 +123,15 @@ public class sJungle : MonoBehaviour {
 		float backDist2 = 0.31f;
 		float backDist3 = 0.44f;
 		
-		float w = vWidth;
-
 		
-		GameObject.Find("Beast1L").transform.position = new Vector3((GameObject.Find("Beast1L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist1-w,GameObject.Find("Beast1L").transform.position.y,GameObject.Find("Beast1L").transform.position.z);
-		GameObject.Find("Beast1R").transform.position = new Vector3(w-(GameObject.Find("Beast1R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist1,GameObject.Find("Beast1R").transform.position.y,GameObject.Find("Beast1R").transform.position.z);
+		GameObject.Find("Beast1L").transform.position = new Vector3((GameObject.Find("Beast1L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist1-vWidth,GameObject.Find("Beast1L").transform.position.y,GameObject.Find("Beast1L").transform.position.z);
+		GameObject.Find("Beast1R").transform.position = new Vector3(vWidth-(GameObject.Find("Beast1R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist1,GameObject.Find("Beast1R").transform.position.y,GameObject.Find("Beast1R").transform.position.z);
 
-		GameObject.Find("Beast2L").transform.position = new Vector3((GameObject.Find("Beast2L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist2-w,GameObject.Find("Beast2L").transform.position.y,GameObject.Find("Beast2L").transform.position.z);
-		GameObject.Find("Beast2R").transform.position = new Vector3(w-(GameObject.Find("Beast2R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist2,GameObject.Find("Beast2R").transform.position.y,GameObject.Find("Beast2R").transform.position.z);
+		GameObject.Find("Beast2L").transform.position = new Vector3((GameObject.Find("Beast2L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist2-vWidth,GameObject.Find("Beast2L").transform.position.y,GameObject.Find("Beast2L").transform.position.z);
+		GameObject.Find("Beast2R").transform.position = new Vector3(vWidth-(GameObject.Find("Beast2R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist2,GameObject.Find("Beast2R").transform.position.y,GameObject.Find("Beast2R").transform.position.z);
 
-		GameObject.Find("Beast3L").transform.position = new Vector3((GameObject.Find("Beast3L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist3-w,GameObject.Find("Beast3L").transform.position.y,GameObject.Find("Beast3L").transform.position.z);
-		GameObject.Find("Beast3R").transform.position = new Vector3(w-(GameObject.Find("Beast3R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist3,GameObject.Find("Beast3R").transform.position.y,GameObject.Find("Beast3R").transform.position.z);
+		GameObject.Find("Beast3L").transform.position = new Vector3((GameObject.Find("Beast3L").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)-backDist3-vWidth,GameObject.Find("Beast3L").transform.position.y,GameObject.Find("Beast3L").transform.position.z);
+		GameObject.Find("Beast3R").transform.position = new Vector3(vWidth-(GameObject.Find("Beast3R").GetComponent<SkinnedMeshRenderer>().bounds.extents.x)+backDist3,GameObject.Find("Beast3R").transform.position.y,GameObject.Find("Beast3R").transform.position.z);
 		
 		GameObject.Find("Beast1L").GetComponent<SmoothMoves.BoneAnimation>().RegisterUserTriggerDelegate( SmoothMovesTrigger );
 		GameObject.Find("Beast1R").GetComponent<SmoothMoves.BoneAnimation>().RegisterUserTriggerDelegate( SmoothMovesTrigger );
@@ -319,7 +315,6 @@ public class sJungle : MonoBehaviour {
 			}
 		}
 		if(aBalls.Count > 0) {
-			float barHeight = (barEmpty.height / 1024) * vHeight ;
 			for(int i = 0; i < aBalls.Count; i++) {
 				ballSize = aBalls[i].renderer.bounds.size.x /2f;
 				// At a side wall the horizontal speed reverses and keeps 80%, and the vertical
@@ -421,8 +416,6 @@ public class sJungle : MonoBehaviour {
 		Vector3 mPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		Vector3 delta = new Vector3(mPos.x-vMouse.x,mPos.y-vMouse.y,0);
 		vMouse = mPos;
-		RaycastHit hit;
-		Ray ray = new Ray(vMouse, -delta);
 		Debug.DrawRay(vMouse, -delta*10f);
 
 		if(level>0) {
@@ -515,10 +508,6 @@ public class sJungle : MonoBehaviour {
 			timeCur = 0;
 			gameStop = false;
 			starsTic = false;
-			float f1,f2,f3;
-			f1 = 0f;
-			f2 = 0f;
-			f3 = 0f;
 			GameObject.Find("fill1").GetComponent<MeshRenderer>().enabled = true;
 			GameObject.Find("fill2").GetComponent<MeshRenderer>().enabled = true;
 			GameObject.Find("tTimer").GetComponent<MeshRenderer>().enabled = true;
@@ -551,9 +540,6 @@ public class sJungle : MonoBehaviour {
 			}
 		}
 		float cur = 0f;
-		int sW = Screen.width;
-		int bW = barEmpty.width;
-		float kf = (1f*sW) / bW;
 		float p1,p2,p3,p4,p5;
 		p1 = 0;
 		p2 = 0;

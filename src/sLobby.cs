@@ -12,8 +12,6 @@ public class sLobby : MonoBehaviour
 
 	// ++ Private variable ++
 	private float btnDelay;
-	private static Dictionary<string, int> p;
-	private static Dictionary<string, int> q;
 	/// <summary>
 	/// Score thresholds for stars one to five; a star lights when the best score is at least its
 	/// value. Level 1 score 7 lights two stars.
