@@ -17,7 +17,7 @@ public class sJungle : MonoBehaviour {
 	private float maxy;
 	private float ballSize;
 	private GameObject tball;
-	private string curAnim = string.Empty;
+	private string curBeast = string.Empty;
 	private int curStar;
 	private float[] lvl1Stars = {4f, 6f, 8f, 12f, 17f};
 	private float[] lvl2Stars = {7f, 12f, 17f, 27f, 47f};
@@ -41,7 +41,7 @@ public class sJungle : MonoBehaviour {
 	private bool starsTic;
 	private float scoreTic;
 	public Texture rendT;
-	private bool appEdd;
+	private bool inEditor;
 	private bool tutorial;
 	private bool tutorialHide;
 	
@@ -179,8 +179,8 @@ public class sJungle : MonoBehaviour {
 			lvlStars[3] = lvl3Stars[3];
 			lvlStars[4] = lvl3Stars[4];
 		}
-	    appEdd = Application.isEditor;
-		if(!appEdd) 
+	    inEditor = Application.isEditor;
+		if(!inEditor) 
 		{
 			// The banner loads hidden. It is shown when a round ends and hidden again on Play.
 			bannerView = new BannerView("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX", AdSize.Banner, AdPosition.Bottom);
@@ -189,7 +189,7 @@ public class sJungle : MonoBehaviour {
 				bannerView.LoadAd(request);
 				bannerView.Hide();
 			} catch(System.Exception) {
-				appEdd = false;
+				inEditor = false;
 			}
 		}
 		testGO = GameObject.Find("star1");
@@ -211,7 +211,7 @@ public class sJungle : MonoBehaviour {
 			float prItem3 =(10f / (item3Count + 1));
 			// With integer arguments the upper bound is excluded, so this returns 1 or 2, and each
 			// side throws with even odds.
-			if(Random.Range(1,3) == 1) { curAnim = "Beast"+level+"R"; } else { curAnim = "Beast"+level+"L"; }
+			if(Random.Range(1,3) == 1) { curBeast = "Beast"+level+"R"; } else { curBeast = "Beast"+level+"L"; }
 			float randItem = Random.Range(0,prItem1 + prItem2 + prItem3);
 			if(randItem <= prItem1) {
 				curItem = 1;
@@ -227,8 +227,8 @@ public class sJungle : MonoBehaviour {
 			}
 			// The ball itself is spawned later, when the animation fires its "drop1" trigger in
 			// SmoothMovesTrigger.
-			GameObject.Find(curAnim).GetComponent<SmoothMoves.BoneAnimation>().Play("Item"+curItem);
-			GameObject.Find(curAnim).renderer.enabled = true;
+			GameObject.Find(curBeast).GetComponent<SmoothMoves.BoneAnimation>().Play("Item"+curItem);
+			GameObject.Find(curBeast).renderer.enabled = true;
 		}
 		
 		// While stopped, leftover balls are destroyed one per frame.
@@ -266,7 +266,7 @@ public class sJungle : MonoBehaviour {
 			// The Won flag makes the win scene load only the first time the last level is beaten.
 			if(endScore >= lvl3Stars[4] && level == 3 && PlayerPrefs.GetInt("Won") == 0) {
 				PlayerPrefs.SetInt("Won", 1);
-				if(!appEdd) { bannerView.Destroy(); }
+				if(!inEditor) { bannerView.Destroy(); }
 				Application.LoadLevel(3);
 			}
 		}
@@ -340,7 +340,7 @@ public class sJungle : MonoBehaviour {
 					aBalls.RemoveAt(i);i--;
 					showEnd = true;
 					gameStop = true;
-					if(!appEdd) { bannerView.Show(); } 
+					if(!inEditor) { bannerView.Show(); } 
 					// The best score is kept per level under "Score" + level.
 					if(endScore > PlayerPrefs.GetFloat("Score"+level)) {
 						PlayerPrefs.SetFloat("Score"+level,endScore);
@@ -448,7 +448,7 @@ public class sJungle : MonoBehaviour {
 					// Play and Exit respond only once btnPlay is fully faded in, that is, once the
 					// end screen is completely shown.
 					if(GameObject.Find("btnPlay").renderer.material.GetColor("_Color").a >= 1f) {
-						if(!appEdd) { bannerView.Hide(); } 
+						if(!inEditor) { bannerView.Hide(); } 
 						for(int i = 1; i < 6; i++) {
 							GameObject star = GameObject.Find("star"+i);
 							star.renderer.enabled = false;
@@ -459,7 +459,7 @@ public class sJungle : MonoBehaviour {
 				}
 			if(GameObject.Find("btnExit").renderer.bounds.Contains(clickPos)) {
 				if(GameObject.Find("btnPlay").renderer.material.GetColor("_Color").a >= 1f) {
-					if(!appEdd) { bannerView.Destroy(); }  
+					if(!inEditor) { bannerView.Destroy(); }  
 						Application.LoadLevel(1);
 				}
 			}
@@ -483,19 +483,19 @@ public class sJungle : MonoBehaviour {
 	public void SmoothMovesTrigger( SmoothMoves.UserTriggerEvent triggerEvent ) {
  		if(triggerEvent.tag == "drop1") {
 			// A drop is ignored if the beast was hidden because the round ended during its throw.
-			if(!GameObject.Find(curAnim).renderer.enabled) {return;}
-			SmoothMoves.BoneAnimation ba = GameObject.Find(curAnim).GetComponent<SmoothMoves.BoneAnimation>();
+			if(!GameObject.Find(curBeast).renderer.enabled) {return;}
+			SmoothMoves.BoneAnimation ba = GameObject.Find(curBeast).GetComponent<SmoothMoves.BoneAnimation>();
 			GameObject rBall = newBall(curItem);
 
 			rBall.transform.position = ba.GetBoneTransform("items").position;
 			// The left beast's bone rotation is inverted so the item faces the mirrored way.
-			if(curAnim.Contains("R")) {
+			if(curBeast.Contains("R")) {
 				rBall.transform.rotation = ba.GetBoneTransform("items").rotation;
 			} else {
 				rBall.transform.rotation = Quaternion.Inverse(ba.GetBoneTransform("items").rotation);
 			}
 			// Thrown items start moving toward the centre at 2 units per frame step of sBall.
-			if(curAnim.Contains("L")) { 
+			if(curBeast.Contains("L")) { 
 				rBall.GetComponent<sBall>()._Vec = new Vector2(2f,0f);
 			} else {
 				rBall.GetComponent<sBall>()._Vec = new Vector2(-2f,0f);

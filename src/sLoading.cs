@@ -10,12 +10,12 @@ public class sLoading : MonoBehaviour
 	private bool blackOff = true;
 	private bool tapLogo;
 	private bool tapStart;
-	private Vector3 btn = new Vector3();
+	private Vector3 btnScale = new Vector3();
 
 	private void Start()
 	{
 		DontDestroyOnLoad(GameObject.Find("sndMng"));
-		btn = GameObject.Find("btnPlay").transform.localScale;
+		btnScale = GameObject.Find("btnPlay").transform.localScale;
 	}
 
 	// Update is called once per frame
@@ -97,7 +97,7 @@ public class sLoading : MonoBehaviour
 			{
 				// Pressing Play enlarges it 1.2x from its scale at start. Only releasing inside
 				// its bounds loads scene 1; any release restores its scale.
-				GameObject.Find("btnPlay").transform.localScale = new Vector3(btn.x * 1.2f, btn.y * 1.2f, 1);
+				GameObject.Find("btnPlay").transform.localScale = new Vector3(btnScale.x * 1.2f, btnScale.y * 1.2f, 1);
 			}
 		}
 		if (tapStart && Input.GetMouseButtonUp(0))
@@ -108,7 +108,7 @@ public class sLoading : MonoBehaviour
 			{
 				Application.LoadLevel(1);
 			}
-			GameObject.Find("btnPlay").transform.localScale = btn;
+			GameObject.Find("btnPlay").transform.localScale = btnScale;
 		}
 
 	}
