@@ -245,7 +245,7 @@ public class sJungle : MonoBehaviour {
 			}
 			GameObject.Find("tScores").GetComponent<TextMesh>().text = scoreTic.ToString("f1");
 			float del = 0.3f;
-			for(int i = 0; i < 5; i++) {
+			for(int i = 0; i < lvlStars.Length; i++) {
 				// Stars appear 0.3 s apart. A star shows only if the score is strictly above its
 				// threshold.
 				if(starTimer >= (del*i)) {
@@ -531,7 +531,7 @@ public class sJungle : MonoBehaviour {
 	private void OnGUI() {
 		if(gameStop) { return; }
 		GameObject.Find("tTimer").GetComponent<TextMesh>().text = timeCur.ToString("F1");
-		if(curStar < 5) {
+		if(curStar < lvlStars.Length) {
 			// At most one star is revealed per OnGUI call, in threshold order.
 			if(timeCur >= lvlStars[curStar]) {
 				GameObject.Find("oStar"+(curStar+1)).GetComponent<SmoothMoves.BoneAnimation>().Play("Show");
