@@ -67,7 +67,7 @@ public class sJungle : MonoBehaviour {
 		vWidth = ((float)Screen.width / Screen.height)  *  Camera.main.orthographicSize;
 		vHeight = vWidth / ((float)Screen.width / Screen.height);
 		level = PlayerPrefs.GetInt("curLevel");
-		GameObject back = (GameObject)Instantiate(Resources.Load("oBack"+level) as GameObject);
+		GameObject back = (GameObject)Instantiate(Resources.Load("oBack"+level));
 		float bWidth = (back.GetComponent<SkinnedMeshRenderer>().bounds.extents.x);
 		float[] backs = { 1.1f, 1.25f, 1.8f};
 		// backs is indexed by level-1, so curLevel must be 1, 2 or 3. The factor stretches the
@@ -522,7 +522,7 @@ public class sJungle : MonoBehaviour {
 	/// level.
 	/// </summary>
 	private GameObject newBall(int num) {
-		GameObject go = (GameObject)Instantiate(Resources.Load("pBall"+level+"_"+num) as GameObject);
+		GameObject go = (GameObject)Instantiate(Resources.Load("pBall"+level+"_"+num));
 		go.GetComponent<sBall>().weight = num*0.08f;
 		go.GetComponent<sBall>().vHeight = vHeight;
 		return go;
